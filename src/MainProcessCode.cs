@@ -451,6 +451,7 @@ public class MainProcessCode : MonoBehaviour
                 pencilInputCode.setEnable(false);
             }
             show_review = true;
+            objectReviewBase.SetActive(true);
         }
         else
         {
@@ -459,6 +460,7 @@ public class MainProcessCode : MonoBehaviour
                 pencilInputCode.setEnable(true);
             }
             show_review = false;
+            objectReviewBase.SetActive(false);
         }
     }
 
