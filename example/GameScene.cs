@@ -2,6 +2,7 @@
 // inactive templates, the inspector fields), runs frames and taps, and prints the screen.
 // The start and the tests both use it.
 using System;
+using System.Globalization;
 using System.Text;
 using UnityEngine;
 using UnityEngine.UI;
@@ -144,8 +145,11 @@ public static class GameScene
             if(words.Length < 2 || !Tap(words[1])) Console.WriteLine("no active object: " + (words.Length < 2 ? "" : words[1]));
             break;
         case "drag":
-            float[] v = Array.ConvertAll(words.Length < 2 ? new string[0] : words[1].Split(' '), float.Parse);
-            if(v.Length == 4) Drag(v[0], v[1], v[2], v[3]);
+            string[] numbers = words.Length < 2 ? new string[0] : words[1].Split(' ');
+            float[] v = new float[4];
+            bool ok = numbers.Length == 4;
+            for(int i = 0; ok && i < 4; i++) ok = float.TryParse(numbers[i], NumberStyles.Float, CultureInfo.InvariantCulture, out v[i]);
+            if(ok) Drag(v[0], v[1], v[2], v[3]);
             else Console.WriteLine("drag X1 Y1 X2 Y2");
             break;
         case "pause":

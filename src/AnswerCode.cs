@@ -4,7 +4,6 @@ using UnityEngine;
 public class AnswerCode : MonoBehaviour
 {
     [HideInInspector] public MainProcessCode mainProcessCode = null;
-    [HideInInspector] public PencilInputCode pencilInputCode = null;
     [HideInInspector] public DataCode dataCode = null;
     [HideInInspector] public SoundCode soundCode = null;
 
@@ -15,7 +14,6 @@ public class AnswerCode : MonoBehaviour
     void Start()
     {
         mainProcessCode = GameObject.Find("System/MainProcessCode").GetComponent<MainProcessCode>();
-        pencilInputCode = GameObject.Find("System/PencilInputCode").GetComponent<PencilInputCode>();
         dataCode = GameObject.Find("System/DataCode").GetComponent<DataCode>();
         soundCode = GameObject.Find("System/SoundCode").GetComponent<SoundCode>();
     }
@@ -35,9 +33,7 @@ public class AnswerCode : MonoBehaviour
             objectAnswerBase = (GameObject)Instantiate(prefabAnswerBase);
         }
         objectAnswerBase.SetActive(true);
-
-        // The player's drawing stays on screen beside the explanation, the pen off.
-        pencilInputCode.setEnable(false);
+        // The player's drawing, left on screen with the pen off, stands beside the explanation.
         objectAnswerBase.transform.Find("text").GetComponent<TextMesh>().text = "【问题." + dataCode.MISSION_TABLE[index*7 + dataCode.MISSION_TABLE_INDEX] + "】\n" + dataCode.MISSION_TABLE[index*7 + dataCode.MISSION_TABLE_EXPLANATION];
     }
 
