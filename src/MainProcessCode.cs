@@ -530,14 +530,12 @@ public class MainProcessCode : MonoBehaviour
     /// </summary>
     public void setDraft0(GameObject go,int index)
     {
-        DestroyImmediate(pngToSprite0);
         pngToSprite0 = Resources.Load <Sprite>("Images/Drafts/"+index);
         go.transform.Find("draft").GetComponent<SpriteRenderer>().sprite = null;
         go.transform.Find("draft").GetComponent<SpriteRenderer>().sprite = pngToSprite0;
     }
     public void setDraft1(GameObject go,int index)
     {
-        DestroyImmediate(pngToSprite1);
         pngToSprite1 = Resources.Load <Sprite>("Images/Drafts/"+index);
         go.transform.Find("draft").GetComponent<SpriteRenderer>().sprite = null;
         go.transform.Find("draft").GetComponent<SpriteRenderer>().sprite = pngToSprite1;

@@ -116,11 +116,13 @@ namespace UnityEngine
     // No art ships: each load gives a blank asset named by its path.
     public static class Resources
     {
+        // One asset a path and type, shared by every load, as the engine keeps them.
+        static readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
+
         public static T Load<T>(string path) where T : Object, new()
         {
-            T asset = new T();
-            asset.name = path;
-            return asset;
+            if(!loaded.TryGetValue(typeof(T) + path, out Object asset)) loaded[typeof(T) + path] = asset = new T { name = path };
+            return (T)asset;
         }
 
         public static void UnloadAsset(Object asset) {}

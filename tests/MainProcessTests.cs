@@ -40,6 +40,10 @@ public class MainProcessTests
         Assert.Equal("Images/Drafts/4", a.transform.Find("draft").GetComponent<SpriteRenderer>().sprite.name);
         Assert.Equal("Images/Drafts/5", b.transform.Find("draft").GetComponent<SpriteRenderer>().sprite.name);
         Assert.Same(main.pngToSprite1, b.transform.Find("draft").GetComponent<SpriteRenderer>().sprite);
+
+        main.setDraft1(b, 4);
+        main.setDraft0(a, 6);
+        Assert.True(b.transform.Find("draft").GetComponent<SpriteRenderer>().sprite);
     }
 
     [Fact]
