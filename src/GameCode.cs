@@ -30,7 +30,7 @@ public class GameCode : MonoBehaviour {
 
 		// プレハブを生成
 		mainProcessCode.destroyAll();
-		mainProcessCode.main_state = 4000;
+		mainProcessCode.main_state = MainProcessCode.STATE_GAME;
 		mainProcessCode.sub_state = 0;
 		mainProcessCode.wait_timer = 0.0f;
 		// The game base is created once and then reused; destroy only hides it, so later calls to
@@ -146,9 +146,9 @@ public class GameCode : MonoBehaviour {
 			if (mainProcessCode.checkInput (19000000)) {
 				soundCode.playSE (0, true);
 				pencilInputCode.setEnable(false);
-				// Drawing stays off while the state change to 5000 is underway, so the answer
-				// cannot be changed after it is confirmed.
-				mainProcessCode.setChangeState (5000);
+				// Drawing stays off while the answer screen opens, so the answer cannot be changed
+				// after it is confirmed.
+				mainProcessCode.setChangeState (MainProcessCode.STATE_ANSWER);
 			}
 			if (mainProcessCode.checkInput (20000000)) {
 				soundCode.playSE (0, true);
@@ -160,9 +160,9 @@ public class GameCode : MonoBehaviour {
 		} else {
 			if (mainProcessCode.checkInput (6000000)) {
 				soundCode.playSE (0, true);
-				// Going back throws away the drawing before the state changes to 3000.
+				// Going back throws away the drawing before the menu opens.
 				pencilInputCode.destroy ();
-				mainProcessCode.setChangeState (3000);
+				mainProcessCode.setChangeState (MainProcessCode.STATE_MENU);
 			} 
 			if (mainProcessCode.checkInput (9000000)) {
 				soundCode.playSE (0, true);
@@ -193,7 +193,7 @@ public class GameCode : MonoBehaviour {
 			if (mainProcessCode.checkInput (10000000)) {
 				soundCode.playSE (0, true);
 				pencilInputCode.setEnable(false);
-				mainProcessCode.setChangeState (5000);
+				mainProcessCode.setChangeState (MainProcessCode.STATE_ANSWER);
 			}
 		}
 	}

@@ -36,7 +36,7 @@ public class IntroCode : MonoBehaviour
 	public void	init(){
 		mainProcessCode.destroyAll();				// 全オブジェクト消去
 		
-		mainProcessCode.main_state = 2000;			// イントロ
+		mainProcessCode.main_state = MainProcessCode.STATE_INTRO;			// イントロ
 		mainProcessCode.sub_state = 0;
 		mainProcessCode.wait_timer = 0.0f;
 		
@@ -92,7 +92,7 @@ public class IntroCode : MonoBehaviour
 		// ゲームスタートボタン押下
 		if( mainProcessCode.checkInput( IntroCode.BUTTON_GAME_START ) == true ){
 			soundCode.playSE(0, true);
-			mainProcessCode.setChangeState( 3000 );				// ゲームセレクトへ
+			mainProcessCode.setChangeState( MainProcessCode.STATE_MENU );				// ゲームセレクトへ
 		}
 	
 		// Google PlayのBban(レビュー)ボタン押下
