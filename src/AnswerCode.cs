@@ -30,7 +30,7 @@ public class AnswerCode : MonoBehaviour
 
         if(objectAnswerBase == null)
         {
-            objectAnswerBase = (GameObject)Instantiate(prefabAnswerBase);
+            objectAnswerBase = Instantiate(prefabAnswerBase);
         }
         objectAnswerBase.SetActive(true);
         // The player's drawing, left on screen with the pen off, stands beside the explanation.

@@ -36,7 +36,7 @@ public class GameCode : MonoBehaviour {
 		// The game base is created once and then reused; destroy only hides it, so later calls to
 		// init show the same instance again.
 		if(objectGameBase == null) {
-			objectGameBase = (GameObject)Object.Instantiate(prefabGameBase);
+			objectGameBase = Object.Instantiate(prefabGameBase);
 		}
 		objectGameBase.SetActive(true);
 		answer_button_flag = false;

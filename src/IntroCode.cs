@@ -43,7 +43,7 @@ public class IntroCode : MonoBehaviour
 		// プレハブからオブジェクトを作成
 		if( objectIntroBase == null ){
 			// Built only once; later init calls reuse the object that destroy merely hid.
-			objectIntroBase = (GameObject)Instantiate( prefabIntroBase );
+			objectIntroBase = Instantiate( prefabIntroBase );
 		}
 		
 		// オブジェクト初期化

@@ -97,7 +97,7 @@ public class MainProcessCode : MonoBehaviour
         objectReviewBase.SetActive(false);
         if(objectAndroidBase == null)
         {
-            objectAndroidBase = (GameObject)Instantiate(prefabAndroidBase);
+            objectAndroidBase = Instantiate(prefabAndroidBase);
         }
         objectAndroidBase.SetActive(false);
 
@@ -161,9 +161,9 @@ public class MainProcessCode : MonoBehaviour
         {
             // The fade object is created once and reused by every later switch; updateChangeState
             // relies on it existing.
-            objectFadeBase = (GameObject)Instantiate(prefabFadeBase);
+            objectFadeBase = Instantiate(prefabFadeBase);
         }
-        Animation anim = objectFadeBase.transform.Find("anim").GetComponent<Animation>() as Animation;
+        Animation anim = objectFadeBase.transform.Find("anim").GetComponent<Animation>();
         anim["fade_out"].speed = 1.0f;  //逆再生にする場合、ここを-1にすること
         anim["fade_out"].time = 0;      //開始地点
         anim.Play("fade_out");
@@ -186,7 +186,7 @@ public class MainProcessCode : MonoBehaviour
         if(change_state != STATE_NULL)
         {
             ret = true;
-            change_state_timer -= Time.deltaTime * 1.0f;
+            change_state_timer -= Time.deltaTime;
             if(change_state_timer <= 0)
             {
                 // A value with no case here still plays the fade-in and clears the switch, leaving
@@ -214,7 +214,7 @@ public class MainProcessCode : MonoBehaviour
                 }
 
                 //切り替え演出呼び出し
-                Animation anim = objectFadeBase.transform.Find("anim").GetComponent<Animation>() as Animation;
+                Animation anim = objectFadeBase.transform.Find("anim").GetComponent<Animation>();
                 anim["fade_in"].speed = 1.0f;   //逆再生にする場合、ここを-1にすること
                 anim["fade_in"].time = 0;       //開始地点
                 anim.Play("fade_in");
@@ -272,7 +272,7 @@ public class MainProcessCode : MonoBehaviour
         // timer crosses zero and clamps it there, e.g. 0.5 lasts about 30 frames at 60 fps.
         if(wait_timer != 0)
         {
-            wait_timer -= Time.deltaTime * 1.0f;
+            wait_timer -= Time.deltaTime;
             if(wait_timer <= 0)
             {
                 wait_timer = 0;
@@ -389,8 +389,8 @@ public class MainProcessCode : MonoBehaviour
         {
             // 初回起動時
             // リセットする
-            data_volume             = (float)1.0f;
-            data_is_review          = (int)0;
+            data_volume             = 1.0f;
+            data_is_review          = 0;
             for( j = 0 ; j < 200 ; j++ )
             {
                 data_stage[j] = 0;

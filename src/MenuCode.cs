@@ -56,7 +56,7 @@ public class MenuCode : MonoBehaviour
         // null, so the menu is rebuilt from the prefab on each entry.
         if(objectMenuBase == null)
         {
-            objectMenuBase = (GameObject)Instantiate(prefabMenuBase);
+            objectMenuBase = Instantiate(prefabMenuBase);
         }
 
         objectMenuBase.SetActive(true);
@@ -105,7 +105,7 @@ public class MenuCode : MonoBehaviour
         for(i=siries_start_index;i<siries_start_index + siries_max;i++)
         {
             if(objectStageBarBase[i] == null)
-                objectStageBarBase[i] = (GameObject)Instantiate(prefabStageBarBase);
+                objectStageBarBase[i] = Instantiate(prefabStageBarBase);
         }
 
         //ステージアイコンを配置
@@ -115,14 +115,14 @@ public class MenuCode : MonoBehaviour
             if(objectStageBarBase[i] == null) continue;
 
             objectStageBarBase[i].name = "STAGE_BAR_" + i;
-            objectStageBarBase[i].transform.parent = objectMenuBase.transform.Find("Canvas/Scroll View/Viewport/Content").transform;
-            objectStageBarBase[i].transform.localPosition = (objectMenuBase.transform.Find("Canvas/Scroll View/Viewport/Content/base").transform).localPosition;
-            objectStageBarBase[i].transform.localScale = (objectMenuBase.transform.Find("Canvas/Scroll View/Viewport/Content/base").transform).localScale;
+            objectStageBarBase[i].transform.parent = objectMenuBase.transform.Find("Canvas/Scroll View/Viewport/Content");
+            objectStageBarBase[i].transform.localPosition = objectMenuBase.transform.Find("Canvas/Scroll View/Viewport/Content/base").localPosition;
+            objectStageBarBase[i].transform.localScale = objectMenuBase.transform.Find("Canvas/Scroll View/Viewport/Content/base").localScale;
 
             // MISSION_TABLE holds 7 entries per stage, so stage 3 starts at 21 and the column
             // offset picks the field.
             objectStageBarBase[i].transform.Find("text_num").GetComponent<TextMesh>().text   = "问题."+dataCode.MISSION_TABLE[i*7+dataCode.MISSION_TABLE_INDEX];
-            objectStageBarBase[i].transform.Find("text_message").GetComponent<TextMesh>().text   = ""+dataCode.MISSION_TABLE[i*7+dataCode.MISSION_TABLE_STAGE_NAME];
+            objectStageBarBase[i].transform.Find("text_message").GetComponent<TextMesh>().text   = dataCode.MISSION_TABLE[i*7+dataCode.MISSION_TABLE_STAGE_NAME];
             // Rows go down 60 units each from -50, e.g. the third row sits at -170.
             objectStageBarBase[i].transform.localPosition = new Vector3(8.2f,(0 - 50) + j * - 60,-1);
 

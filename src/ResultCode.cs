@@ -32,7 +32,7 @@ public class ResultCode : MonoBehaviour
 
         if(objectResultBase == null)
         {
-            objectResultBase = (GameObject)Instantiate(prefabResultBase);
+            objectResultBase = Instantiate(prefabResultBase);
         }
         objectResultBase.SetActive(true);
         objectResultBase.transform.Find("text").GetComponent<TextMesh>().text = "【问题." + dataCode.MISSION_TABLE[index*7 + dataCode.MISSION_TABLE_INDEX] + "】 CLEAR";
