@@ -337,7 +337,7 @@ public class MainProcessCode : MonoBehaviour
 
     //■入力チェック
     //問題セット/ステージセレクトを選択したか
-    public int checkInputSiriesBar()
+    public int checkInputSeriesBar()
     {
         int i;
         int ret = -1;

@@ -6,8 +6,8 @@ public class MenuCode : MonoBehaviour
     public string STR_QUESTION;
 
     [HideInInspector] public float FINGER_SPEED = 0.25f;
-    [HideInInspector] public int    siries_max;
-    [HideInInspector] public int    siries_start_index;
+    [HideInInspector] public int    series_max;
+    [HideInInspector] public int    series_start_index;
     [HideInInspector] public int    finger_count;
     [HideInInspector] public float  finger_timer;
 
@@ -61,8 +61,8 @@ public class MenuCode : MonoBehaviour
 
         objectMenuBase.SetActive(true);
 
-        siries_max = 200;
-        siries_start_index = 0;
+        series_max = 200;
+        series_start_index = 0;
         finger_count = 0;
         finger_timer = 0;
 
@@ -79,7 +79,7 @@ public class MenuCode : MonoBehaviour
         top_stage_index = 0;
         // The first stage not yet cleared is the only locked one that can be played; if every
         // stage is cleared it stays 0.
-        for(i=siries_start_index;i<siries_start_index + siries_max;i++)
+        for(i=series_start_index;i<series_start_index + series_max;i++)
         {
             if(mainProcessCode.data_stage[i] == 0)
             {
@@ -91,7 +91,7 @@ public class MenuCode : MonoBehaviour
         // 開いているアイコンを数える
 
         j = 0;
-        for(i=siries_start_index;i<siries_start_index + siries_max;i++)
+        for(i=series_start_index;i<series_start_index + series_max;i++)
         {
             if(mainProcessCode.data_stage[i] == 1)
             {
@@ -99,10 +99,10 @@ public class MenuCode : MonoBehaviour
             }
         }
         // Shows cleared stages over the total, e.g. "37/200".
-        objectMenuBase.transform.Find("number_bg/text").GetComponent<TextMesh>().text = j + "/" + siries_max;
+        objectMenuBase.transform.Find("number_bg/text").GetComponent<TextMesh>().text = j + "/" + series_max;
 
         //ステージアイコンを生成
-        for(i=siries_start_index;i<siries_start_index + siries_max;i++)
+        for(i=series_start_index;i<series_start_index + series_max;i++)
         {
             if(objectStageBarBase[i] == null)
                 objectStageBarBase[i] = Instantiate(prefabStageBarBase);
@@ -110,7 +110,7 @@ public class MenuCode : MonoBehaviour
 
         //ステージアイコンを配置
         j = 0;
-        for(i=siries_start_index;i<siries_start_index + siries_max;i++)
+        for(i=series_start_index;i<series_start_index + series_max;i++)
         {
             if(objectStageBarBase[i] == null) continue;
 

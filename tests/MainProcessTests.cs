@@ -67,9 +67,9 @@ public class MainProcessTests
         Assert.Equal(0, input.input_status[0]);
 
         input.input_status[0] = 18000000;
-        Assert.Equal(0, main.checkInputSiriesBar());
+        Assert.Equal(0, main.checkInputSeriesBar());
         input.input_status[0] = 18000001;
-        Assert.Equal(-1, main.checkInputSiriesBar());
+        Assert.Equal(-1, main.checkInputSeriesBar());
 
         Assert.False(main.checkUIButton(-1));
         Assert.True(main.checkUIButton(0));
