@@ -33,7 +33,7 @@ public class MainProcessCode : MonoBehaviour
     [HideInInspector] public int ui_button_status = -1;
 
     //メインプロセス用変数
-    public const float CHANGE_STAGE_TIMER_SPEED = 0.5f; //ステートを切り替えるウェイト
+    public const float CHANGE_STATE_TIMER_SPEED = 0.5f; //ステートを切り替えるウェイト
     [HideInInspector] public int main_state;                            //メインステート
     [HideInInspector] public int sub_state;                             //サブステート
     [HideInInspector] public float wait_timer;                          //ウェイトタイマー
@@ -171,7 +171,7 @@ public class MainProcessCode : MonoBehaviour
         // The target state's init runs only after this 0.5 s delay, so the fade-out can cover the
         // swap.
         change_state = state;
-        change_state_timer = CHANGE_STAGE_TIMER_SPEED;
+        change_state_timer = CHANGE_STATE_TIMER_SPEED;
     }
 
     /// <summary>
