@@ -200,7 +200,7 @@ public class MainProcessCode : MonoBehaviour
                     introCode.init();       //イントロコードのinit
                     break;
                 case STATE_MENU:
-                    menuCode.Initialize();        //メニューコードのinit
+                    menuCode.init();        //メニューコードのinit
                     break;
                 case STATE_GAME:
                     gameCode.init();        //ゲームコードのinit

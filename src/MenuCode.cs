@@ -37,7 +37,7 @@ public class MenuCode : MonoBehaviour
     }
 
     //ステートを切り替える時にメインプロセスから呼び出される
-    public void Initialize()
+    public void init()
     {
         int i, j;
 
