@@ -95,7 +95,7 @@ public class IntroCode : MonoBehaviour
 			mainProcessCode.setChangeState( MainProcessCode.STATE_MENU );				// ゲームセレクトへ
 		}
 	
-		// Google PlayのBban(レビュー)ボタン押下
+		// Google Playのレビューボタン押下
 		if( mainProcessCode.checkInput( IntroCode.BUTTON_REVIEW ) == true ){
 			mainProcessCode.reviewCall();						// レビューを促す
 		}
